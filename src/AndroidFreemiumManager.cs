@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[AddComponentMenu("Aurora/In-App Billing/Android")]
+public class AndroidFreemiumManager : FreemiumManager
+{
+    public string publicKey = string.Empty;
+    public string productId = string.Empty;
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+[AddComponentMenu("Aurora/Game/Interactions/Anti-Gravity")]
+public class AntiGravity : MonoBehaviour 
+{
+	AuroraBall ball;
+	
+	InvertGravityAffector invertor = new InvertGravityAffector(1f);
+	
+	public void OnTriggerEnter(Collider collider)
+	{
+		Remove();
+		
+		var b = collider.GetComponent<AuroraBall>();
+		
+		if(b != null)
+		{
+			Add(b);
+		}
+	}
+	
+	public void OnTriggerExit(Collider collider)
+	{
+		Remove();
+	}
+	
+	public void OnDisable()
+	{
+		Remove();
+	}
+	
+	void Add(AuroraBall ball)
+	{
+		this.ball = ball;
+		
+		ball.AddAffector(invertor);
+	}
+	
+	void Remove()
+	{
+		if(ball != null)
+		{
+			ball.RemoveAffector(invertor);
+		}
+	}
+}

@@ -1,0 +1,4 @@
+public abstract class BaseBallAffector
+{
+	public abstract void Affect(ref AuroraBall.Parameters parameters);
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace CALTATRO
+{
+	public abstract class BaseRaycast : MonoBehaviour
+	{
+#region Interface
+
+		public abstract bool Cast();
+
+#endregion
+	}
+}

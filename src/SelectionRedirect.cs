@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class SelectionRedirect : MonoBehaviour
+{
+	public GameObject redirect;
+}
