@@ -50,7 +50,7 @@ public class ForwardCollisionMessages : MonoBehaviour
         if (triggerInvokers != null)
         {
             foreach (var child in triggerInvokers)
-                child.OnTriggerEnter();
+                child.OnTriggerExit();
         }
         else
             Forward("OnTriggerExit");

@@ -115,7 +115,7 @@ public class Launcher : MonoBehaviour
 
     void HandleClickableOnClickedChanged(NMClickable source, NMClickable.EventState state, NMTouchTracker.Touch touch)
     {
-        if (state == NMClickable.EventState.Started)
+        if (state == NMClickable.EventState.Began)
         {
             tapTime = Time.time;
 

@@ -18,7 +18,7 @@ namespace Aurora
             int newHighest = -1;
             for (int i = 0; i < magnetudes.Length; i++)
             {
-                if (order == BonusOrder.Increasing ? Value < magnetudes[i].threshold : Value > magnetudes[i].threshold)
+                if (order == SortOrder.Ascending ? Value < magnetudes[i].threshold : Value > magnetudes[i].threshold)
                     break;
                 else
                     newHighest = i;

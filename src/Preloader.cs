@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("Aurora/Resources/Preloader")]
+public class Preloader : MonoBehaviour
+{
+}
