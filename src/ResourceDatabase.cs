@@ -64,6 +64,7 @@ public class ResourceDatabase : MonoBehaviour
 			                                   {
 				return obj.key == key;
 			});
+			Awake();
 		}
 	}
 
