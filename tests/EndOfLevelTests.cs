@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 
 using Xunit;
 
@@ -14,8 +13,6 @@ public class EndOfLevelTests : PlayfieldTest
     {
         Level("world1_level2", 3, new[] { Colours.Green, Colours.Blue, Colours.Purple });
         NMLocalLeaderboard local = (NMLocalLeaderboard)NMLeaderboardLookup.Instance["local"];
-        typeof(NMLocalLeaderboard).GetField("sort", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(local, NMLocalLeaderboard.SortOrder.Descending);
         LevelStorage.Instance.unlockAllLevels = false;
         Make("gallery").AddComponent<GalleryRegistry>().unlocks = new[] { new GalleryRegistry.Unlock { rainbows = 1 } };
         GameObject end = Make("level_completed");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 
 using UnityEngine;
 
@@ -62,6 +63,9 @@ public abstract class SceneTest
         NMLocalLeaderboard local = boards.AddComponent<NMLocalLeaderboard>();
         local.storage.key = "local_scores";
         local.storage.defaultValue = "{}";
+        // Best first, as the inspector sets the board.
+        typeof(NMLocalLeaderboard).GetField("sort", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(local, NMLocalLeaderboard.SortOrder.Descending);
         boot.AddComponent<NMLeaderboardLookup>().allBoards = new CALTATRO.BaseLeaderboard[] { local };
 
         GameObject achievements = Build("local", boot.transform);

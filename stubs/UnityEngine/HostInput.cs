@@ -49,6 +49,7 @@ namespace UnityEngine
         static void ResetInput()
         {
             LayerMask.defined.Clear();
+            Random.Seed(0);
             Input.current.Clear();
             Input.down.Clear();
             Input.up.Clear();
