@@ -40,15 +40,8 @@ namespace UnityEngine
             Random.Seed(seed);
         }
 
-        // A layer of the project's own (Unity keeps these in the project settings).
-        public static void DefineLayer(string name, int layer)
-        {
-            LayerMask.defined[name] = layer;
-        }
-
         static void ResetInput()
         {
-            LayerMask.defined.Clear();
             Random.Seed(0);
             Input.current.Clear();
             Input.down.Clear();

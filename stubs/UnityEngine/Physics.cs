@@ -50,17 +50,9 @@ namespace UnityEngine
             return layerMask;
         }
 
-        // The project's own layers, as the host defines them.
-        internal static readonly System.Collections.Generic.Dictionary<string, int> defined = new System.Collections.Generic.Dictionary<string, int>();
-
-        // Unity's built-in layers, then the project's; a name no layer has gives -1.
+        // Unity's built-in layers; a name no layer has gives -1.
         public static int NameToLayer(string layerName)
         {
-            int layer;
-            if (defined.TryGetValue(layerName, out layer))
-            {
-                return layer;
-            }
             switch (layerName)
             {
                 case "Default": return 0;

@@ -131,11 +131,6 @@ namespace UnityEngine
             keywords.Remove(keyword);
         }
 
-        public static bool IsKeywordEnabled(string keyword)
-        {
-            return keywords.Contains(keyword);
-        }
-
         public static void WarmupAllShaders()
         {
         }
