@@ -51,6 +51,12 @@ public class NMToggleButton : MonoBehaviour
 		clickable.OnEnterChanged -= HandleClickableOnEnterChanged;
 	}
 
+	public void Update()
+	{
+		// Make sure the visual states are right.
+		Show();
+	}
+
 #endregion
 
 #region Implementation
