@@ -82,7 +82,7 @@ public class AnimatedTear : MonoBehaviour
 
             var previous = current;
 
-            while (accumilator > frameTimes[current])
+            while (accumilator > frameTimes[current] && (loop || current < frames.Length - 1))
             {
                 accumilator -= frameTimes[current];
 

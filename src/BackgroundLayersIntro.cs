@@ -64,7 +64,7 @@ public class BackgroundLayersIntro : BaseLevelIntro
 
             for (int i = 0; i < layers.Count; i++)
             {
-                float fractionThroughList = (float)i / (float)(layers.Count - 1);
+                float fractionThroughList = (float)i / (float)Mathf.Max(1, layers.Count - 1);
                 float startTime = startOffset * fractionThroughList;
                 float endTime = startTime + durationPerPeg;
 

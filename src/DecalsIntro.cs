@@ -66,7 +66,7 @@ public class DecalsIntro : BaseLevelIntro
 
             foreach (KeyValuePair<GameObject, Data> pair in props)
             {
-                float fractionThroughList = (float)i / (float)(props.Count - 1);
+                float fractionThroughList = (float)i / (float)Mathf.Max(1, props.Count - 1);
                 float startTime = startOffset * fractionThroughList;
                 float endTime = startTime + durationPerPeg;
 

@@ -198,6 +198,7 @@ public class NMTouchEventDispatcher : BaseRaycast
 				clickable.EnteredEvent(NMClickable.EventState.Ended, exitTouch);
 			}
 		}
+		enteredClickables.Clear();
 
 		if(held != null)
 		{

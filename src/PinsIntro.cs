@@ -69,7 +69,7 @@ public class PinsIntro : BaseLevelIntro
 
             for (int i = 0; i < containers.Count; i++)
             {
-                float fractionThroughList = (float)i / (float)(containers.Count - 1);
+                float fractionThroughList = (float)i / (float)Mathf.Max(1, containers.Count - 1);
                 float startTime = startOffset * fractionThroughList;
                 float endTime = startTime + durationPerPeg;
 

@@ -75,7 +75,7 @@ public class PropIntro : BaseLevelIntro
 
             foreach (KeyValuePair<GameObject, Vector3> pair in props)
             {      
-                float fractionThroughList = (float)i / (float)(props.Count - 1);
+                float fractionThroughList = (float)i / (float)Mathf.Max(1, props.Count - 1);
                 float startTime = startOffset * fractionThroughList;
                 float endTime = startTime + durationPerPeg;
 

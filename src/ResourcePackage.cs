@@ -94,6 +94,7 @@ public class ResourcePackage : MonoBehaviour
 			{
 				ResourceCache.Instance.Unload(path);
 			}
+			referencedAssets.Clear();
 		}
 	}
 

@@ -42,8 +42,7 @@ public class TintedAutoReference : ResourceAutoReference
 			{
 				renderer.material.color = Tint;
 			}
+			oldTint = tint;
 		}
-
-		oldTint = tint;
 	}
 }

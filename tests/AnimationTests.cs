@@ -47,6 +47,7 @@ public class AnimationTests : SceneTest
         cry.frameEvents[2] = tears.AddComponent<NMManualInvoker>();
         tears.AddComponent<NMSetObjectsActiveAction>().targets = new[] { splash };
         cry.frameEvents[2].Reset();
+        InvokerTests.Counter lastFrame = InvokerTests.Count(cry.frameEvents[2]);
         tears.SetActiveRecursively(true);
         Host.Frames(3);
         Assert.False(blink.gameObject.active || cry.gameObject.active);
@@ -69,6 +70,8 @@ public class AnimationTests : SceneTest
         Host.Frames(3, 0.3f);
         Assert.Equal(2, Shown(cry.frames));
         Assert.True(splash.active);
+        Host.Frames(3, 0.3f);
+        Assert.Equal(1, lastFrame.count);
     }
 
     [Fact]

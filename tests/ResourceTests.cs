@@ -71,6 +71,16 @@ public class ResourceTests : SceneTest
         Host.Frame();
         Assert.Equal(Color.blue, tinted.material.color);
         Assert.Equal("inner", inner.transform.GetChild(0).name);
+
+        // Spawned while loads are queued, as during a level load, it is tinted once its asset arrives.
+        ResourceCache.Instance.Async = true;
+        TintedAutoReference queued = Build("queued", level.transform).AddComponent<TintedAutoReference>();
+        queued.key = "star";
+        queued.tint = Color.red;
+        queued.package = package;
+        queued.gameObject.active = true;
+        Host.Frames(2);
+        Assert.Equal(Color.red, queued.transform.GetChild(0).GetComponent<Renderer>().material.color);
     }
 
     [Fact]
@@ -100,8 +110,16 @@ public class ResourceTests : SceneTest
         cache.Unload("Ultra/peg");
         Assert.NotSame(star, cache.Load("Ultra/star"));
 
-        // A package gives back its references when it goes.
+        // A package gives back its references once, unloaded or gone: what another holds stays cached.
+        ResourcePackage shared = Package(package.databases);
+        Assert.Same(peg, shared.FindAsset("peg"));
+        package.UnloadAll();
         Object.Destroy(package.gameObject);
+        Host.Frame();
+        free.PerformAction();
+        Assert.Same(peg, cache.Load("Ultra/peg"));
+        cache.Unload("Ultra/peg");
+        Object.Destroy(shared.gameObject);
         Host.Frame();
         free.PerformAction();
         Assert.NotSame(peg, cache.Load("Ultra/peg"));

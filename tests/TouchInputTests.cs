@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 using Xunit;
 
 using UnityEngine;
@@ -58,6 +60,8 @@ public class TouchInputTests : SceneTest
 
         Vector2 point = PointAt(camera, play);
         NMClickable clickable = play.GetComponent<NMClickable>();
+        List<NMClickable.EventState> entered = new List<NMClickable.EventState>();
+        clickable.OnEnterChanged += (source, state, touch) => entered.Add(state);
         Host.SetTouches(new Touch(0, point, TouchPhase.Began));
         Host.Frame();
         Assert.True(clickable.Entered && clickable.Clicked && button.Selected);
@@ -71,10 +75,12 @@ public class TouchInputTests : SceneTest
         Host.Frame();
         Assert.False(clickable.Entered || clickable.Clicked || button.Selected);
 
-        // A press dragged off the button releases nothing.
+        // A press dragged off the button releases nothing; pressed again, the button is entered anew.
         Vector2 off = new Vector2(300f, 400f);
+        entered.Clear();
         Host.SetTouches(new Touch(0, point, TouchPhase.Began));
         Host.Frame();
+        Assert.Equal(new[] { NMClickable.EventState.Began }, entered.ToArray());
         Host.SetTouches(new Touch(0, off, TouchPhase.Moved));
         Host.Frame();
         Assert.False(button.Selected);
@@ -82,14 +88,16 @@ public class TouchInputTests : SceneTest
         Host.Frames(2);
         Assert.Equal(1, released.count);
 
-        // Escape presses the back button, and its release fires it.
+        // Escape presses the back button, even after it was touched, and its release fires it.
         play.tag = "back_button";
+        Tap(point);
+        Host.Frame();
         Host.PressKey(KeyCode.Escape);
         Host.Frame();
         Assert.True(button.Selected);
         Host.ReleaseKey(KeyCode.Escape);
         Host.Frame();
-        Assert.Equal(2, released.count);
+        Assert.Equal(3, released.count);
     }
 
     [Fact]
