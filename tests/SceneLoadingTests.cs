@@ -51,9 +51,12 @@ public class SceneLoadingTests : SceneTest
         Host.RegisterScene("world1_level1", () =>
         {
             new GameObject("backdrop").AddComponent<Renderer>().gameObject.tag = "backdrop";
-            for (int i = 0; i < 2; i++)
+            // One prop, and the level's bounds tagged with it.
+            foreach (string layer in new[] { "3d_props", "world_bounds" })
             {
-                new GameObject("prop").tag = "prop";
+                GameObject prop = new GameObject(layer);
+                prop.tag = "prop";
+                prop.layer = LayerMask.NameToLayer(layer);
                 new GameObject("peg").tag = "peg";
             }
         });
@@ -78,11 +81,13 @@ public class SceneLoadingTests : SceneTest
 
         Host.Frame();
         Transform peg = GameObject.FindWithTag("peg").transform;
-        Transform prop = GameObject.FindWithTag("prop").transform;
+        Transform prop = GameObject.Find("3d_props").transform;
+        Transform bounds = GameObject.Find("world_bounds").transform;
         int pegsFrom = 0, propsFrom = 0;
         for (int frame = 1; frame < 600 && !loaded.active; frame++)
         {
             Host.Frame();
+            Assert.Equal(Vector3.zero, bounds.localPosition);
             pegsFrom = pegsFrom == 0 && peg.localScale.x > 0f && peg.localScale.x < 1f ? frame : pegsFrom;
             propsFrom = propsFrom == 0 && prop.localPosition.y > -32f && prop.localPosition.y < 0f ? frame : propsFrom;
         }

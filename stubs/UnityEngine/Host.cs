@@ -50,6 +50,7 @@ namespace UnityEngine
             Platform = RuntimePlatform.WindowsPlayer;
             Language = SystemLanguage.English;
             Shader.Reset();
+            LayerMask.userLayers.Clear();
             Gizmos.color = Color.white;
             ResetInput();
         }

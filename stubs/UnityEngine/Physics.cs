@@ -50,7 +50,10 @@ namespace UnityEngine
             return layerMask;
         }
 
-        // Unity's built-in layers; a name no layer has gives -1.
+        // The project's own layer names, each given a user layer (8 up) as its settings would.
+        internal static readonly Dictionary<string, int> userLayers = new Dictionary<string, int>();
+
+        // Unity's built-in layers keep their numbers; any other name gets a user layer of its own.
         public static int NameToLayer(string layerName)
         {
             switch (layerName)
@@ -60,8 +63,14 @@ namespace UnityEngine
                 case "Ignore Raycast": return 2;
                 case "Water": return 4;
                 case "UI": return 5;
-                default: return -1;
             }
+            int layer;
+            if (!userLayers.TryGetValue(layerName, out layer))
+            {
+                layer = 8 + userLayers.Count;
+                userLayers.Add(layerName, layer);
+            }
+            return layer;
         }
     }
 }
