@@ -53,7 +53,8 @@ namespace UnityEngine
         // The project's own layer names, each given a user layer (8 up) as its settings would.
         internal static readonly Dictionary<string, int> userLayers = new Dictionary<string, int>();
 
-        // Unity's built-in layers keep their numbers; any other name gets a user layer of its own.
+        // Unity's built-in layers keep their numbers; any other name gets a user layer of its own
+        // (no layer is named "").
         public static int NameToLayer(string layerName)
         {
             switch (layerName)
@@ -63,6 +64,7 @@ namespace UnityEngine
                 case "Ignore Raycast": return 2;
                 case "Water": return 4;
                 case "UI": return 5;
+                case "": return -1;
             }
             int layer;
             if (!userLayers.TryGetValue(layerName, out layer))
