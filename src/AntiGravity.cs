@@ -9,19 +9,19 @@ public class AntiGravity : MonoBehaviour
 	
 	public void OnTriggerEnter(Collider collider)
 	{
-		Remove();
-		
 		var b = collider.GetComponent<AuroraBall>();
 		
 		if(b != null)
 		{
+			Remove();
 			Add(b);
 		}
 	}
 	
 	public void OnTriggerExit(Collider collider)
 	{
-		Remove();
+		if(collider.GetComponent<AuroraBall>() == ball)
+			Remove();
 	}
 	
 	public void OnDisable()
@@ -41,6 +41,7 @@ public class AntiGravity : MonoBehaviour
 		if(ball != null)
 		{
 			ball.RemoveAffector(invertor);
+			ball = null;
 		}
 	}
 }

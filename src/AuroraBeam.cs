@@ -100,6 +100,7 @@ public class AuroraBeam : MonoBehaviour
             Vector3 acceleration = Vector3.zero;
             acceleration.x = -Input.acceleration.y;
             acceleration.y = Input.acceleration.x;
+            acceleration.z = Input.acceleration.z;
 
             float cos1 = Mathf.Rad2Deg * Mathf.Atan2(acceleration.x, Mathf.Abs(acceleration.y));
             float cos2 = Mathf.Rad2Deg * Mathf.Atan2(acceleration.x, Mathf.Abs(acceleration.z));

@@ -34,6 +34,11 @@ public class BackgroundLayersIntro : BaseLevelIntro
     {
         List<GameObject> containers = FindTargets();
 
+        containers.Sort(delegate (GameObject x, GameObject y)
+        {
+            return y.transform.position.z.CompareTo(x.transform.position.z);
+        });
+
         foreach (GameObject container in containers)
         {
             for (int i = 0; i < container.transform.GetChildCount(); i++)
@@ -44,11 +49,6 @@ public class BackgroundLayersIntro : BaseLevelIntro
                 layers.Add(container.transform.GetChild(i).gameObject);
             }
         }
-
-        containers.Sort(delegate (GameObject x, GameObject y)
-        {
-            return y.transform.position.z.CompareTo(x.transform.position.z);
-        });
 
         yield break;    
     }

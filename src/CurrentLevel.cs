@@ -27,6 +27,11 @@ public class CurrentLevel : MonoBehaviour
 		{
 			instance = this;
 		}
+		else
+		{
+			Destroy( this );
+			return;
+		}
 		
 		DontDestroyOnLoad( gameObject );
 		

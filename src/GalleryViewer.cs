@@ -55,7 +55,7 @@ public class GalleryViewer : MonoBehaviour
 			lockedObject.transform.localPosition = position;
 			lockedObject.transform.localRotation = Quaternion.Euler( 0.0f, 0.0f, Random.Range( -rotationVariation, rotationVariation ) );
 			ResourceAutoReference reference = lockedObject.GetComponent<ResourceAutoReference>();
-			reference.key = unlock.image + "_UNLOCKED";
+			reference.key = unlock.image + "_LOCKED";
 			
 			ResourceAutoReference[] autoReferences = lockedObject.GetComponentsInChildren<ResourceAutoReference>( true );
 			foreach( ResourceAutoReference autoReference in autoReferences )

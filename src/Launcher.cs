@@ -125,6 +125,7 @@ public class Launcher : MonoBehaviour
 
             originalLaunchPosition = transform.position;
 
+            projectedTouchBeginPosition = intersection.point;
             projectedTouchBeginPosition.x = Mathf.Clamp(intersection.point.x, availableRegion.x, availableRegion.y);
             lastProjectedTouchPosition = projectedTouchBeginPosition;
         }

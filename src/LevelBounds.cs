@@ -42,7 +42,7 @@ public class LevelBounds : MonoBehaviour
 
     public Rect Bounds
     {
-        get { return new Rect(MinX, MaxY, MaxX - MinX, MaxY - MinY); }
+        get { return new Rect(MinX, MinY, MaxX - MinX, MaxY - MinY); }
         set { MinY = value.yMin; MinX = value.xMin; MaxY = value.yMax; MaxX = value.xMax; }
     }
 

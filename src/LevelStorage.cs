@@ -56,7 +56,7 @@ public class LevelStorage : MonoBehaviour
 		Data d = null;
 		if(data.TryGetValue(level, out d))
 		{
-			stars.rating = d.stars;
+			stars.rating = Mathf.Max(stars.rating, d.stars);
 			stars.bonus = d.rainbow;
 		}
 		return stars;

@@ -34,7 +34,7 @@ public class MultiColouredNumbers : BaseResourceReference
     List<Renderer> renderers = new List<Renderer>();
     List<ResourcePool.InstanceInfo> infos = new List<ResourcePool.InstanceInfo>();
 
-    public void OnEnabled()
+    public void OnEnable()
     {
         number = defaultValue;
     }

@@ -41,7 +41,7 @@ public class NMTranslatedStringLookup : MonoBehaviour
 	public SystemLanguage Language
 	{
 		get { return (language); }
-		set	{ language = value; }
+		set	{ language = value; FillDatabase(); }
 	}
 
 #endregion

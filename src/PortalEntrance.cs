@@ -55,7 +55,7 @@ public class PortalEntrance : MonoBehaviour
 
     public void OnTriggerEnter(Collider collider)
     {
-        if (isOpen)
+        if (isOpen && collider.GetComponent<AuroraBall>() != null)
         {
             ball = collider.GetComponent<AuroraBall>();
 

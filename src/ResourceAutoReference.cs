@@ -54,8 +54,10 @@ public class ResourceAutoReference : BaseResourceReference
 
 	public void OnDestroy()
 	{
-		if(assetInstance != null)
+		if(assetInstance != null && Application.isPlaying)
 			DestroyRecursive(assetInstance.transform);
+		else if(assetInstance != null)
+			DestroyImmediate(assetInstance);
 	}
 
 	void DoSpawn(Object prefab)

@@ -26,7 +26,8 @@ public class ResourceDatabase : MonoBehaviour
 		lookup = new Dictionary<string, int>(resources.Count);
 
 		for(int i = 0; i < resources.Count; ++i)
-			lookup.Add(resources[i].key, i);
+			if(!lookup.ContainsKey(resources[i].key))
+				lookup.Add(resources[i].key, i);
 	}
 	
 	public GameObject ForceFindAsset(string key)
@@ -87,6 +88,7 @@ public class ResourceDatabase : MonoBehaviour
 				value.key = key;
 				value.asset = asset;
 				resources.Add(value);
+				Awake();
 			}
 		}
 	}

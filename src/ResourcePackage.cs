@@ -110,13 +110,12 @@ public class ResourcePackage : MonoBehaviour
 		}
 
 		activeDatabase = null;
-		// Find the best.
+		// Find the best: the nearest quality to the active one.
 		for(int i = 0; i < databases.Length; ++i)
 		{
-			if(databases[i].quality == activeQuality)
+			if(activeDatabase == null || Mathf.Abs(databases[i].quality - activeQuality) < Mathf.Abs(activeDatabase.quality - activeQuality))
 			{
 				activeDatabase = databases[i];
-				break;
 			}
 		}
 

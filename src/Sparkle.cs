@@ -63,7 +63,7 @@ public class Sparkle : MonoBehaviour
     
     // Methods
 
-    public void PushFeedback(AvailableBonuses.Names type, int priority = 0, float lifeExpectency = 0)
+    public void PushFeedback(AvailableBonuses.Names type, int priority = 0, float lifeExpectency = 1)
     {
         var msg = new Message();
         msg.type = type;

@@ -19,10 +19,11 @@ public class TimedSpawner : MonoBehaviour
 
     public void OnEnable()
     {
-        Tweakables.Instance.TryGetFloat("pickup_spawn_interval", out interval);
         float temp = 0;
-        Tweakables.Instance.TryGetFloat("max_pickups_per_ball", out temp);
-        maxCollectionsPerBall = Convert.ToInt32(temp);
+        if (Tweakables.Instance.TryGetFloat("pickup_spawn_interval", out temp))
+            interval = temp;
+        if (Tweakables.Instance.TryGetFloat("max_pickups_per_ball", out temp))
+            maxCollectionsPerBall = Convert.ToInt32(temp);
 
         items = new GameObject[transform.GetChildCount()];
         for (int i = 0; i < items.Length; i++)

@@ -26,7 +26,7 @@ public class TranslateTransformBetweenCameraSpaces : MonoBehaviour
         if (sourceCamera == null || targetCamera == null)
             gameObject.active = false;
 
-        if (DEBUG)
+        if (DEBUG && targetCamera != null)
         {
             foreach (var cam in Camera.allCameras)
             {

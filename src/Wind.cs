@@ -17,19 +17,19 @@ public class Wind : MonoBehaviour
 
     public void OnTriggerEnter(Collider collider)
     {
-        Remove();
-
         var b = collider.GetComponent<AuroraBall>();
 
         if (b != null)
         {
+            Remove();
             Add(b);
         }
     }
 
     public void OnTriggerExit(Collider collider)
     {
-        Remove();
+        if (collider.GetComponent<AuroraBall>() == ball)
+            Remove();
     }
 
     public void OnDisable()
@@ -51,6 +51,7 @@ public class Wind : MonoBehaviour
         {
             ball.RemoveAffector(affector);
             AvailableBonuses.Instance.NotifyInteractionStop(this.gameObject);
+            ball = null;
         }
     }
 }

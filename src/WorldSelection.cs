@@ -50,6 +50,7 @@ public class WorldSelection : MonoBehaviour
 
     private int completedData;
     private int worldsCompleted;
+    private int firstLoadedWorld;
 
     private bool deactivateUntilNextFrame = false;
 
@@ -110,7 +111,7 @@ public class WorldSelection : MonoBehaviour
 
         if (swipe.gameObject.active)
         {
-            if (swipe.CurrentDirection == SwipeDetection.Direction.Vertical && worldsCompleted > currentWorld && worlds[currentWorld].unlocked)
+            if (swipe.CurrentDirection == SwipeDetection.Direction.Vertical && (currentWorld - firstLoadedWorld + worlds.Count) % worlds.Count < worldsCompleted && worlds[currentWorld].unlocked)
             {
                 if (selectingWorld)
                 {
@@ -202,7 +203,7 @@ public class WorldSelection : MonoBehaviour
                 else
                 {
                     bool up = amount > 0.0f;
-                    if (up == selectingWorld && worldsCompleted > currentWorld && worlds[currentWorld].unlocked)
+                    if (up == selectingWorld && (currentWorld - firstLoadedWorld + worlds.Count) % worlds.Count < worldsCompleted && worlds[currentWorld].unlocked)
                     //we are swiping in the right direction & the world is unlocked
                     {
                             selectingWorld = !selectingWorld;
@@ -307,7 +308,7 @@ public class WorldSelection : MonoBehaviour
 
         yield return null;
 
-        completedData = currentWorld;
+        completedData = firstLoadedWorld = currentWorld;
         worldsCompleted = 0;
 
         do

@@ -36,6 +36,9 @@ public class BallInteractionTests : SceneTest
         AntiGravity lift = new GameObject("anti_gravity").AddComponent<AntiGravity>();
         Send(wind, "OnTriggerEnter", collider);
         Send(lift, "OnTriggerEnter", collider);
+        Collider peg = new GameObject("peg").AddComponent<SphereCollider>();
+        Send(wind, "OnTriggerExit", peg);
+        Send(lift, "OnTriggerEnter", peg);
         Assert.Equal(3f, Change(body).y, 0.001f);
         Send(wind, "OnTriggerExit", collider);
         lift.gameObject.active = false;
@@ -66,6 +69,7 @@ public class BallInteractionTests : SceneTest
         exit.onExit = Marker<NMManualInvoker>(out GameObject exited);
 
         Send(entrance, "OnTriggerEnter", collider);
+        Send(entrance, "OnTriggerEnter", new GameObject("peg").AddComponent<SphereCollider>());
         Assert.False(ball.gameObject.active || ball.Trail.Visible);
         Host.Frames(31);
         Assert.Equal(back.transform.position, ball.transform.position);

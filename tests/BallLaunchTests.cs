@@ -62,6 +62,12 @@ public class BallLaunchTests : SceneTest
         Assert.Equal(-2f, Change(ball.rigidbody).y, 0.001f);
         Finger(new Vector3(21f, 12f, 0f), TouchPhase.Ended);
         Assert.False(beam.active);
+        // Held flat, the tilt follows the flat curve (here, none).
+        AuroraBeam tilt = beam.GetComponent<AuroraBeam>();
+        tilt.flatAccelerometerFalloff = AnimationCurve.EaseInOut(0f, 0f, 1f, 0f);
+        Host.SetAcceleration(new Vector3(0f, -0.5f, -1f));
+        tilt.UpdateDisabled();
+        Assert.Equal(0f, Change(ball.rigidbody).x, 0.001f);
 
         launcher.AddComponent<BallReenterAction>().PerformAction();
         Assert.False(ball.enabled || ball.Trail.Visible);
@@ -70,6 +76,10 @@ public class BallLaunchTests : SceneTest
         Assert.Same(rail.transform, ball.transform.parent);
         Assert.Same(ball, Enter());
         Assert.True(steps[0].active);
+
+        LevelBounds bounds = new GameObject("bounds").AddComponent<LevelBounds>();
+        bounds.Bounds = new Rect(2f, 4f, 20f, 30f);
+        Assert.Equal(new Rect(2f, 4f, 20f, 30f), bounds.Bounds);
     }
 }
 

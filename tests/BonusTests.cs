@@ -134,7 +134,7 @@ public class BonusTests : PlayfieldTest
         complete.PerformAction();
         Assert.False(chain.active || shine.animation.isPlaying);
         Host.Frame();
-        Assert.True(shot.active && !collector.active);
+        Assert.True(collector.active && !shot.active);
         Assert.Equal(2, right.times);
     }
 }

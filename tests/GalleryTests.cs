@@ -13,7 +13,7 @@ public class GalleryTests : SceneTest
         NMLeaderboardLookup.Instance["local"].Submit("total_rainbows", rainbows);
 
         ResourcePackage package = ResourceTests.Package(ResourceTests.Database(ResourcePackage.Quality.Ultra,
-            "a_UNLOCKED", "b_UNLOCKED", "c_UNLOCKED", "d_UNLOCKED", "b", "n0", "n1"));
+            "a_UNLOCKED", "b_UNLOCKED", "c_UNLOCKED", "d_UNLOCKED", "d_LOCKED", "b", "n0", "n1"));
 
         GameObject registry = Build("registry");
         GalleryRegistry.Unlock[] unlocks = new GalleryRegistry.Unlock[4];
@@ -62,7 +62,7 @@ public class GalleryTests : SceneTest
         }
         Assert.Equal("c_UNLOCKED", shown.GetChild(2).GetChild(0).name);
         Transform count = shown.GetChild(3).GetChild(0);
-        Assert.Equal("d_UNLOCKED", shown.GetChild(3).GetChild(1).name);
+        Assert.Equal("d_LOCKED", shown.GetChild(3).GetChild(1).name);
         Assert.Equal(new[] { "n0", "n1" }, new[] { count.GetChild(0).name, count.GetChild(1).name });
 
         shown.GetChild(1).GetComponent<PreviewGalleryImage>().PerformAction();

@@ -25,5 +25,7 @@ public class LocalisationTests : SceneTest
             Assert.Equal(french ? "world2_name" : "Northern Sky", strings.Lookup("world2_name"));
             Assert.Equal("stars", strings.Lookup("stars"));
         }
+        NMTranslatedStringLookup.Instance.Language = SystemLanguage.French;
+        Assert.Equal("Premiere lueur", NMTranslatedStringLookup.Instance.Lookup("world1_name"));
     }
 }

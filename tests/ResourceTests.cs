@@ -81,6 +81,8 @@ public class ResourceTests : SceneTest
         queued.gameObject.active = true;
         Host.Frames(2);
         Assert.Equal(Color.red, queued.transform.GetChild(0).GetComponent<Renderer>().material.color);
+        // With no database of the detected quality, the nearest serves.
+        Assert.NotNull(Package(Database(ResourcePackage.Quality.Low, "moon")).FindAsset("moon"));
     }
 
     [Fact]
@@ -158,7 +160,7 @@ public class ResourceTests : SceneTest
         GameObject star = Host.Prefab("star");
         GameObject ring = Host.Prefab("ring");
         ResourceDatabase database = Build("database").AddComponent<ResourceDatabase>();
-        foreach (GameObject asset in new[] { Host.Prefab("peg"), star, ring })
+        foreach (GameObject asset in new[] { Host.Prefab("peg"), star, ring, ring })
         {
             ResourceDatabase.Association association = new ResourceDatabase.Association();
             association.key = asset.name;
@@ -173,6 +175,8 @@ public class ResourceTests : SceneTest
         Assert.Same(ring, database.FindAsset("ring"));
         database.Replace("star", ring);
         Assert.Same(ring, database.FindAsset("star"));
+        database.Replace("moon", star);
+        Assert.Same(star, database.FindAsset("moon"));
     }
 
     [Fact]

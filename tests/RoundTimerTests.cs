@@ -95,5 +95,15 @@ public class RoundTimerTests : PlayfieldTest
         Enter(pickup);
         Host.Frames(20, 0.5f);
         Assert.Equal(new[] { 3, 1, 2 }, Array.ConvertAll(sounds, c => c.times));
+
+        // Untweaked, a pickup shows every thirty seconds, three a ball.
+        new GameObject("untweaked").AddComponent<Tweakables>();
+        GameObject untweaked = ((GameObject)GameObject.Instantiate(pickup.transform.parent.gameObject)).transform.GetChild(0).gameObject;
+        round.ResetTime();
+        round.StartTicking();
+        Host.Frames(50, 0.5f);
+        Assert.False(untweaked.active);
+        Host.Frames(2, 0.5f);
+        Assert.True(untweaked.active);
     }
 }

@@ -131,6 +131,15 @@ public class WorldMenuTests : SceneTest
         Assert.True(!menu.worldSelectOptions[0].active && menu.levelSelectOptions[0].active && !menu.rightArrow.active);
         first.levels[1].GetComponent<SetLevelAction>().PerformAction();
         Assert.Equal("world1_level2", current.Level);
+
+        // Opened on the second world, that world can be chosen once its own data is in.
+        LevelStorage.Instance.unlockAllLevels = true;
+        current.World = "world2";
+        current.Level = "world2_level1";
+        WorldSelection again = ((GameObject)Object.Instantiate(menu.gameObject)).GetComponent<WorldSelection>();
+        Host.Frames(3);
+        again.SelectWorld();
+        Assert.False(swipe.gameObject.active);
     }
 
     [Fact]

@@ -76,6 +76,12 @@ namespace UnityEngine
             get { return Host.Language; }
         }
 
+        // The game always plays here: there is no editor, so no edit mode.
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
         // Destroys every scene object not kept by DontDestroyOnLoad, then builds the scene.
         public static void LoadLevel(string name)
         {

@@ -249,7 +249,7 @@ namespace UnityEngine
         }
 
         // OnDisable, then OnDestroy (for what was awake), then the object equals null.
-        static void DestroyNow(Object obj)
+        internal static void DestroyNow(Object obj)
         {
             if (obj.destroyed)
             {

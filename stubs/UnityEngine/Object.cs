@@ -79,6 +79,12 @@ namespace UnityEngine
             Host.Destroy(obj);
         }
 
+        // Takes effect at once.
+        public static void DestroyImmediate(Object obj)
+        {
+            Host.DestroyNow(obj);
+        }
+
         public static Object Instantiate(Object original)
         {
             return Cloning.Instantiate(original, false, Vector3.zero, Quaternion.identity);
