@@ -451,7 +451,7 @@ public static class Program
 
         Console.WriteLine();
         Console.WriteLine($"Level: {strings.Lookup(info.nameKey)} ({current.Level}, {strings.Lookup(current.LookupWorldInfo(world).nameKey)})");
-        Console.WriteLine($"Colour sequences completed: {ColourSequence.Instance.CompletedSequences}, time left: {round.TimeElapsed:0.00} s");
+        Console.WriteLine($"Colour sequences completed: {ColourSequence.Instance.CompletedSequences}, time left: {round.TimeRemaining:0.00} s");
         Console.WriteLine($"Score: {score.Score}, time bonus: {score.TimeRemainingBonus}, rating by the level's thresholds: {info.Rating(score.Score)}");
         Console.WriteLine($"Stars gained this run: {submit.StarIncrease}, rainbows gained: {submit.RainbowIncrease}");
         Console.WriteLine($"LevelStorage {current.Level}: {stored.rating} stars, rainbow: {stored.bonus}, best score: {stored.score}");

@@ -13,7 +13,7 @@ public class GameRound : MonoBehaviour
     float time;
     bool ticking;
 
-    public float TimeElapsed
+    public float TimeRemaining
     {
         get { return time; }
     }

@@ -253,7 +253,7 @@ public class Pocket : MonoBehaviour
 		
 		Rigidbody body = ballObject.rigidbody;
 		
-		trail.BurstSpeed = Mathf.Min(round.TimeElapsed,  trail.timeRemainingAtBurst) / timeToSlow;
+		trail.BurstSpeed = Mathf.Min(round.TimeRemaining,  trail.timeRemainingAtBurst) / timeToSlow;
 		trail.BurstEventTimer.delay = trail.BurstEventTimer.delay - trail.timeRemainingAtBurst + timeToSlow;
 		trail.BurstEventTimer.OnEnable();
 		Current.Stop();

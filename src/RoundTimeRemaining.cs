@@ -31,7 +31,7 @@ public class RoundTimeRemaining : MonoBehaviour
 			return;
 		}
 		
-		float target = round.TimeElapsed / round.Duration;
+		float target = round.TimeRemaining / round.Duration;
 		
 		if(currentInterpolation > target)
 		{

@@ -35,7 +35,7 @@ public class ScoreCenter : MonoBehaviour
     public float MultiplierTimer { get { return speedTimer; } }
     public float MultiplierTimeout { get { return speedShotTimeout[speedShotMultiplier]; } }
 
-    public int TimeRemainingBonus { get { return pointsPerSecondRemaining * Mathf.FloorToInt(round.TimeElapsed); } }
+    public int TimeRemainingBonus { get { return pointsPerSecondRemaining * Mathf.FloorToInt(round.TimeRemaining); } }
 
     public int BasePegForColour(int level, ColourSequence.Colours colour)
     {

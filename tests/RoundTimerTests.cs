@@ -27,7 +27,7 @@ public class RoundTimerTests : PlayfieldTest
         Host.Frames(10, 0.5f);
         start.PerformAction();
         Host.Frames(21, 0.5f);
-        Assert.Equal(19.5f, round.TimeElapsed);
+        Assert.Equal(19.5f, round.TimeRemaining);
         Assert.Equal(190, score.TimeRemainingBonus);
         Assert.Equal(1.5f - 0.5f * 25.5f / 43f, pocket.Current.Trail.trail.startLifetime, 4);
         Assert.Equal(1, warnings[2].times);
@@ -40,13 +40,13 @@ public class RoundTimerTests : PlayfieldTest
         collect.PerformAction();
         collect.PerformAction();
         collect.PerformAction();
-        Assert.Equal(30f, round.TimeElapsed);
+        Assert.Equal(30f, round.TimeRemaining);
         Assert.Equal(new[] { 0, 0, 1 }, Array.ConvertAll(cancels, c => c.times));
 
         start.PerformAction();
         Host.Frames(3, 0.5f);
         reset.PerformAction();
-        Assert.Equal(30f, round.TimeElapsed);
+        Assert.Equal(30f, round.TimeRemaining);
         Assert.False(round.Ticking);
 
         start.PerformAction();
@@ -60,7 +60,7 @@ public class RoundTimerTests : PlayfieldTest
         Assert.Equal(new[] { 1, 2, 3 }, Array.ConvertAll(warnings, c => c.times));
         Assert.Equal(new[] { 0, 1, 1 }, Array.ConvertAll(cancels, c => c.times));
         Assert.Equal(1, complete.times);
-        Assert.Equal(0f, round.TimeElapsed);
+        Assert.Equal(0f, round.TimeRemaining);
     }
 
     [Fact]
