@@ -160,11 +160,11 @@ public class AvailableBonuses : MonoBehaviour
 
                 if (bonus.magnetudes[index].name == bonusAchievementName)
                 {
-                    var stick = StickyController.Instance.pocket;
+                    var pocket = StickyController.Instance.pocket;
 
-                    if (stick != null && stick.Current != null)
+                    if (pocket != null && pocket.Current != null)
                     {
-                        stick.Current.OnRainbowCollected();
+                        pocket.Current.OnRainbowCollected();
                     }
                 }
             }

@@ -88,8 +88,8 @@ public class GalleryViewer : MonoBehaviour
 		
 		// Variation.
 		int imageIndex = ( i % imagesPerRow );
-		float sin = (float)imageIndex / (float)( imagesPerRow - 1 );
-		float heightOffset = Mathf.Sin( sin * Mathf.PI * 2.0f );
+		float rowFraction = (float)imageIndex / (float)( imagesPerRow - 1 );
+		float heightOffset = Mathf.Sin( rowFraction * Mathf.PI * 2.0f );
 		position.y += heightOffset * heightVariation;
 		
 		return position;

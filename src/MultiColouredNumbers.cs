@@ -106,13 +106,13 @@ public class MultiColouredNumbers : BaseResourceReference
 
         if (leftAlign)
         {
-            foreach( GameObject option in assets )
-                option.transform.position -= (position - transform.position);
+            foreach( GameObject child in assets )
+                child.transform.position -= (position - transform.position);
         }
         else if (centerAlign)
         {
-            foreach( GameObject trick in assets )
-                trick.transform.position -= (assets[assets.Count-1].transform.position - transform.position) * 0.5f;
+            foreach( GameObject child in assets )
+                child.transform.position -= (assets[assets.Count-1].transform.position - transform.position) * 0.5f;
         }
     }
 

@@ -85,8 +85,8 @@ public class NMTouchEventDispatcher : BaseRaycast
 				List< NMClickable > removed = new List<NMClickable >();
 				foreach(NMClickable clickable in enteredClickables)
 				{
-					bool exited = tempEnteredClickables.Remove(clickable);
-					if(!exited)
+					bool stillEntered = tempEnteredClickables.Remove(clickable);
+					if(!stillEntered)
 					{
 						// We've exited
 						removed.Add(clickable);

@@ -7,9 +7,9 @@ public class PlayQuickLoadAnimationAction : CALTATRO.BaseAction
 	public override void PerformAction ()
 	{
 		Time.timeScale = 0.001f;
-		GameObject finger = GameObject.Find( "loading_screen" );
-		finger.animation.Play( "level_quick_loading" );
-		quickLoad = finger.animation[ "level_quick_loading" ];
+		GameObject loadingScreen = GameObject.Find( "loading_screen" );
+		loadingScreen.animation.Play( "level_quick_loading" );
+		quickLoad = loadingScreen.animation[ "level_quick_loading" ];
 		quickLoad.speed = 1.0f / Time.timeScale;
 	}
 }
