@@ -12,8 +12,7 @@ public class ActivateIfGalleryUnlockedAction : CALTATRO.BaseAction
         {
             var local = NMLeaderboardLookup.Instance["local"] as NMLocalLeaderboard;
             var results = local.InstantQuery("total_rainbows", 1);
-            CALTATRO.Score sc = new CALTATRO.Score(); sc.score = results.Count > 0 ? results[0].score : 0;
-            var totalRainbows = sc.score;
+            var totalRainbows = results.Count > 0 ? results[0].score : 0;
             var previousRainbows = totalRainbows - submitScores.RainbowIncrease;
             
             foreach (var unlock in GalleryRegistry.Instance.unlocks)

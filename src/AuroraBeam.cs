@@ -102,21 +102,19 @@ public class AuroraBeam : MonoBehaviour
             acceleration.y = Input.acceleration.x;
             acceleration.z = Input.acceleration.z;
 
-            float cos1 = Mathf.Rad2Deg * Mathf.Atan2(acceleration.x, Mathf.Abs(acceleration.y));
-            float cos2 = Mathf.Rad2Deg * Mathf.Atan2(acceleration.x, Mathf.Abs(acceleration.z));
+            float uprightTiltAngle = Mathf.Rad2Deg * Mathf.Atan2(acceleration.x, Mathf.Abs(acceleration.y));
+            float flatTiltAngle = Mathf.Rad2Deg * Mathf.Atan2(acceleration.x, Mathf.Abs(acceleration.z));
 
             float power = 0.0f;
 
             if (Mathf.Abs(acceleration.z) < zAccelerationFlatCutoff)
             {
-                float cos = cos1;
-                power = Mathf.Clamp(cos / 90.0f, -1.0f, 1.0f);
+                power = Mathf.Clamp(uprightTiltAngle / 90.0f, -1.0f, 1.0f);
                 power = accelerometerFalloff.Evaluate(Mathf.Abs(power)) * Mathf.Sign(power);
             }
             else
             {
-                float cos = cos2;
-                power = Mathf.Clamp(cos / 90.0f, -1.0f, 1.0f);
+                power = Mathf.Clamp(flatTiltAngle / 90.0f, -1.0f, 1.0f);
                 power = flatAccelerometerFalloff.Evaluate(Mathf.Abs(power)) * Mathf.Sign(power);
             }
 

@@ -17,8 +17,8 @@ public class LinkFilterAction : CALTATRO.BaseAction
 		
 		if( links.Count > 0 )
 		{
-			float minX = (float)( separation * (links.Count - 1) ) * -0.5f;
-			float maxX = (float)( separation * (links.Count - 1) ) * 0.5f;
+			float minX = ( separation * (links.Count - 1) ) * -0.5f;
+			float maxX = ( separation * (links.Count - 1) ) * 0.5f;
 			
 			for( int i = 0; i < links.Count; i++ )
 			{
